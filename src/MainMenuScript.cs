@@ -324,6 +324,8 @@ public class MainMenuScript : MonoBehaviour {
 			{
 				audio.PlayOneShot(back);
 				exit = false;
+				
+				LBA.mainScreen = true;
 			}
 		}
 		
