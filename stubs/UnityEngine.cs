@@ -15,8 +15,8 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static List<GameObject> objects = new List<GameObject>();
-		public static KeyCode key;
-		public static Vector2? click;
+		internal static KeyCode key;
+		internal static Vector2? click;
 		public static bool quit;
 		internal static int level;
 		internal static Action<int> scenes;
@@ -25,11 +25,7 @@ namespace UnityEngine
 		
 		public static void Start (Action<int> buildScene)
 		{
-			foreach(GameObject o in objects.ToList())
-			{
-				Kill(o);
-			}
-			
+			objects.ToList().ForEach(Kill);
 			scenes = buildScene;
 			invokes.Clear();
 			quit = false;
