@@ -103,11 +103,18 @@ public class LeaderboardAchievement : MonoBehaviour {
 		{
 			if(!Social.localUser.authenticated)
 			{
+				// Sign-in completes later, so the UI is asked for once it succeeds.
 				Social.localUser.Authenticate((bool success) => {
+					if(success)
+					{
+						Social.ShowAchievementsUI();
+					}
 				});
 			}
-			
-			Social.ShowAchievementsUI();
+			else
+			{
+				Social.ShowAchievementsUI();
+			}
 		}
 		
 		// The flag is cleared before reporting, so a failed report is not retried until the next
@@ -125,10 +132,16 @@ public class LeaderboardAchievement : MonoBehaviour {
 			if(!Social.localUser.authenticated)
 			{
 				Social.localUser.Authenticate((bool success) => {
+					if(success)
+					{
+						Social.ShowLeaderboardUI();
+					}
 				});
 			}
-			
-			Social.ShowLeaderboardUI();
+			else
+			{
+				Social.ShowLeaderboardUI();
+			}
 		}
 	}
 }
