@@ -100,12 +100,12 @@ public class MainMenuScript : MonoBehaviour {
 		{
 			// Lerping toward 1.2 rather than 1 keeps val moving at a visible speed near the end,
 			// so it crosses 1 and is clamped below.
-			val = Mathf.Lerp(val, 1.2f, 0.099999994f);
+			val = Mathf.Lerp(val, 1.2f, 0.1f);
 		}
 		
 		if(negative)
 		{
-			val = Mathf.Lerp(val, -0.2f, 0.099999994f);
+			val = Mathf.Lerp(val, -0.2f, 0.1f);
 		}
 		
 		// When the fade-out reaches 0 the panel is hidden and the main screen buttons come back.
